@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Web.Mvc;
 using TFC.Models;
 using TFC.Repositories;
@@ -12,29 +13,23 @@ namespace TFC.Controllers
     [Authorize]
     [InitializeSimpleMembership]
     [HandleError(View = "errorHandler")]
-    public class TrainingController : Controller
+    public partial class TrainingController : Controller
     {
         public ActionResult MyExercices()
         {
+            // The exercises of the signed-in user's own training, each once.
+            Training training = new TrainingDao().GetTrainingById(FindTrainingIdByUserName(User.Identity.Name));
             List<Exercice> list = new List<Exercice>();
-            Exercice ex = new Exercice();
-            ex.ExerciceID = 1;
-            ex.Name = "Casto";
-            ex.MuscleGroup = "Partes pudientes";
-            ex.Tips = "Ten más cuidado por favor";
 
-            // The same instance is added four times, so all four rows share one object.
-            list.Add(ex);
-            list.Add(ex);
-            list.Add(ex);
-            list.Add(ex);
+            if (training != null)
+                list.AddRange(training.workouts.Select(w => w.Exercice).Distinct());
 
             return View(list);
         }
 
         public ActionResult ExerciceDetail(int id)
         {
-            return View();
+            return View(new ExerciceDao().GetById(id));
         }
     }
 }

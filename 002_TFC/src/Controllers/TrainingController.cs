@@ -10,7 +10,7 @@ using TFC.Models;
 
 namespace TFC.Controllers
 {
-    public class TrainingController : Controller
+    public partial class TrainingController : Controller
     {
         private DataContext db = new DataContext();
 

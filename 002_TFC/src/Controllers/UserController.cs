@@ -1,0 +1,17 @@
+using System;
+using System.Linq;
+using System.Web.Mvc;
+using TFC.Context;
+using TFC.Models;
+
+namespace TFC.Controllers
+{
+    public class UserController : Controller
+    {
+        public static Guid FindUserIdByUsername(string username)
+        {
+            User result = new DataContext().Users.FirstOrDefault(u => u.Username == username);
+            return result == null ? Guid.Empty : result.UserId;
+        }
+    }
+}

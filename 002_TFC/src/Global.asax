@@ -1,0 +1,1 @@
+<%@ Application Inherits="TFC.MvcApplication" Language="C#" %>

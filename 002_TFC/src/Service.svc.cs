@@ -1,0 +1,99 @@
+using System;
+using System.Collections.Generic;
+using System.Data.Entity;
+using System.Globalization;
+using System.Linq;
+using System.Linq.Expressions;
+using System.Net;
+using System.ServiceModel;
+using System.ServiceModel.Activation;
+using System.ServiceModel.Web;
+using System.Web.Compilation;
+using TFC.Context;
+using TFC.Controllers;
+using TFC.Models;
+
+namespace TFC
+{
+    /// <summary>
+    /// The REST service of the phone app (JSON); each URL is the one its pages build.
+    /// </summary>
+    [ServiceContract]
+    public class Service
+    {
+        [OperationContract]
+        [WebGet(UriTemplate = "GetUser/{username}/{password}", ResponseFormat = WebMessageFormat.Json)]
+        public User GetUser(string username, string password)
+        {
+            User user = AccountController.ValidateUser(username, password);
+            if (user == null)
+                WebOperationContext.Current.OutgoingResponse.StatusCode = HttpStatusCode.Forbidden;
+            return user;
+        }
+
+        [OperationContract]
+        [WebGet(UriTemplate = "GetTrainingByUserId/{userId}", ResponseFormat = WebMessageFormat.Json)]
+        public List<Workout> GetTrainingByUserId(string userId)
+        {
+            int trainingId = TrainingController.FindTrainingIdByUserId(new Guid(userId));
+            return GetWorkouts(w => w.TrainingID == trainingId);
+        }
+
+        /// <summary>
+        /// The date comes as dd-MM-yyyy; every workout of that day is returned.
+        /// </summary>
+        [OperationContract]
+        [WebGet(UriTemplate = "GetWorkoutsByDateAndUserId/{userId}/{date}", ResponseFormat = WebMessageFormat.Json)]
+        public List<Workout> GetWorkoutsByDateAndUserId(string userId, string date)
+        {
+            int trainingId = TrainingController.FindTrainingIdByUserId(new Guid(userId));
+            DateTime day = DateTime.ParseExact(date, "dd-MM-yyyy", CultureInfo.InvariantCulture);
+            DateTime nextDay = day.AddDays(1);
+            return GetWorkouts(w => w.TrainingID == trainingId && w.Date >= day && w.Date < nextDay);
+        }
+
+        /// <summary>
+        /// Stores the values edited on the phone into the workout.
+        /// </summary>
+        [OperationContract]
+        [WebGet(UriTemplate = "getworkout/{id}/{values}", ResponseFormat = WebMessageFormat.Json)]
+        public Workout SaveWorkout(string id, string values)
+        {
+            // series-load-repetitions-pause-realized
+            string[] value = values.Split('-');
+            using (var db = new DataContext())
+            {
+                db.Configuration.ProxyCreationEnabled = false;
+                Workout workout = db.Workouts.Find(int.Parse(id));
+                workout.Series = value[0];
+                workout.Load = int.Parse(value[1]);
+                workout.Repetitions = int.Parse(value[2]);
+                workout.Pause = int.Parse(value[3]);
+                workout.IsRealized = bool.Parse(value[4]);
+                db.SaveChanges();
+                return workout;
+            }
+        }
+
+        private static List<Workout> GetWorkouts(Expression<Func<Workout, bool>> filter)
+        {
+            using (var db = new DataContext())
+            {
+                db.Configuration.ProxyCreationEnabled = false;
+                return db.Workouts.Include(w => w.Exercice).Where(filter).OrderBy(w => w.Date).ToList();
+            }
+        }
+    }
+
+    /// <summary>
+    /// Mono's WebServiceHostFactory does not implement CreateServiceHost(string, Uri[]); this one
+    /// finds the service type by its name and builds the host from it.
+    /// </summary>
+    public class ServiceHostFactory : WebServiceHostFactory
+    {
+        public override ServiceHostBase CreateServiceHost(string constructorString, Uri[] baseAddresses)
+        {
+            return CreateServiceHost(BuildManager.GetType(constructorString, true), baseAddresses);
+        }
+    }
+}
