@@ -3,6 +3,10 @@ using System.Collections.Generic;
 using System.Net;
 using System.Net.Http;
 using MySql.Data.MySqlClient;
+using Xunit;
+
+// One request at a time: Mono 6.8 has been seen to abort the site on concurrent first requests.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace TFC.Tests
 {
