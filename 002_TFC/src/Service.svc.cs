@@ -26,6 +26,7 @@ namespace TFC
         public User GetUser(string username, string password)
         {
             User user = AccountController.ValidateUser(username, password);
+            // 403, as forms authentication turns a 401 into a redirect to the sign-in page.
             if (user == null)
                 WebOperationContext.Current.OutgoingResponse.StatusCode = HttpStatusCode.Forbidden;
             return user;
@@ -59,7 +60,8 @@ namespace TFC
         [WebGet(UriTemplate = "getworkout/{id}/{values}", ResponseFormat = WebMessageFormat.Json)]
         public Workout SaveWorkout(string id, string values)
         {
-            // series-load-repetitions-pause-realized
+            // series-load-repetitions-pause-realized, split here: Mono's UriTemplate does not match
+            // several variables in one segment.
             string[] value = values.Split('-');
             using (var db = new DataContext())
             {
