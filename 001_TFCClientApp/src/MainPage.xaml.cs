@@ -23,24 +23,27 @@ namespace TFC_ClientApp
             InitializeComponent();
         }
       
-        //Se accede al servicio para obtener el usuario con las credenciales introducidas
+        //Se accede al servicio para obtener el usuario con las credenciales introducidas,
+        //enviadas en el cuerpo de un POST y no en la URL
         private void GetData()
         {
-            string Uri = (App.Current.Resources["URI_SERVER"] as string) + "GetUser/" + System.Uri.EscapeDataString(textBoxUsername.Text) +"/" + System.Uri.EscapeDataString(textBoxPass.Password); 
+            string Uri = (App.Current.Resources["URI_SERVER"] as string) + "GetUser";
+            string credentials = "username=" + System.Uri.EscapeDataString(textBoxUsername.Text) + "&password=" + System.Uri.EscapeDataString(textBoxPass.Password);
 
             proxy = new WebClient();
-            proxy.OpenReadCompleted += new OpenReadCompletedEventHandler(proxy_OpenReadCompleted);
+            proxy.Headers["Content-Type"] = "application/x-www-form-urlencoded";
+            proxy.UploadStringCompleted += new UploadStringCompletedEventHandler(proxy_UploadStringCompleted);
 
             Uri ruri = new Uri(Uri, UriKind.Absolute);
-            proxy.OpenReadAsync(ruri);
+            proxy.UploadStringAsync(ruri, "POST", credentials);
 
         }      
         //Cada vez que se obtiene la respuesta del servicio se llama a este eventhandler
-        private void proxy_OpenReadCompleted(object sender, OpenReadCompletedEventArgs e)
+        private void proxy_UploadStringCompleted(object sender, UploadStringCompletedEventArgs e)
         {
             if (e.Error == null)
             {
-                Stream stream = e.Result as Stream;
+                Stream stream = new MemoryStream(System.Text.Encoding.UTF8.GetBytes(e.Result));
                 // Se parsea la respuesta a un objeto User
                 System.Runtime.Serialization.Json.DataContractJsonSerializer jsonSerializer = new DataContractJsonSerializer(typeof(TFC_ClientApp.Models.User));
                 TFC_ClientApp.Models.User myUser = jsonSerializer.ReadObject(stream) as TFC_ClientApp.Models.User;

@@ -28,22 +28,37 @@ namespace TFC_ClientApp
         private void sendData()
         {
             // The edited values are sent in the URL path, joined by dashes in the same order as
-            // the form, e.g. "getworkout/12/3-40-10-60-True".
+            // the form, e.g. "getworkout/12/3-40-10-60-True"; the series is free text, so it is
+            // escaped.
             string URIREG = Application.Current.Resources["URI_SERVER"] as string
               + string.Format("getworkout/{0}/{1}-{2}-{3}-{4}-{5}",
-              workout.WorkoutID, workout.Series, workout.Load, workout.Repetitions,
+              workout.WorkoutID, Uri.EscapeDataString(workout.Series), workout.Load, workout.Repetitions,
               workout.Pause, workout.IsRealized);
             proxy = new WebClient();
+            proxy.OpenReadCompleted += new OpenReadCompletedEventHandler(proxy_OpenReadCompleted);
             Uri url = new Uri(URIREG, UriKind.Absolute);
-            // The request is fire-and-forget: no completion handler is attached, so the server's
-            // reply and any failure go unseen.
             proxy.OpenReadAsync(url);
+        }
+
+        // Goes back once the server has stored the values; on an error the page stays, with them.
+        private void proxy_OpenReadCompleted(object sender, OpenReadCompletedEventArgs e)
+        {
+            if (e.Error == null)
+            {
+                e.Result.Close();
+                NavigationService.GoBack();
+            }
+            else
+            {
+                button1.IsEnabled = true;
+                MessageBox.Show("No se han podido guardar los cambios", "Vuelva a intentarlo", MessageBoxButton.OK);
+            }
         }
 
         private void CheckNumericEntry(TextBox textBox)
         {
             // Strips the extra symbols the Number keyboard can type, so only digits remain for
-            // int.Parse.
+            // int.TryParse.
             string[] textToCheck = { "*", "#", ",", "(", ")", "x", "X", "-", "+", " ", "@", "." };
             for (int i = 0; i < textToCheck.Length; i++)
             {
@@ -61,15 +76,21 @@ namespace TFC_ClientApp
         {
             
             workout.Series = textBoxSeries.Text; 
-            // int.Parse throws on an empty box, since the key filter can leave the text blank.
-            workout.Load = int.Parse(textBoxPeso.Text);
-            workout.Repetitions = int.Parse(textBoxRepeticiones.Text);
-            workout.Pause = int.Parse(textBoxDescanso.Text);
+            // The key filter can leave a box blank: nothing is sent until the three are numbers.
+            int load, repetitions, pause;
+            if (!int.TryParse(textBoxPeso.Text, out load) || !int.TryParse(textBoxRepeticiones.Text, out repetitions) || !int.TryParse(textBoxDescanso.Text, out pause))
+            {
+                MessageBox.Show("Peso, repeticiones y descanso deben ser números", "Vuelva a intentarlo", MessageBoxButton.OK);
+                return;
+            }
+            workout.Load = load;
+            workout.Repetitions = repetitions;
+            workout.Pause = pause;
             workout.IsRealized = checkBoxRealizado.IsChecked.Value;
             
+            // Going back waits for the server's reply (proxy_OpenReadCompleted).
+            button1.IsEnabled = false;
             sendData();
-            // Going back runs right after the request starts, without waiting for it to finish.
-            NavigationService.GoBack();
         }
 
         #region "Parameters/Query String"

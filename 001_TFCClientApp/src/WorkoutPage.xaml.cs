@@ -65,6 +65,7 @@ namespace TFC_ClientApp
                 Stream stream = e.Result as Stream;
                 System.Runtime.Serialization.Json.DataContractJsonSerializer jsonSerializer = new DataContractJsonSerializer(typeof(List<TFC_ClientApp.Models.Workout>));
                 workouts = jsonSerializer.ReadObject(stream) as List<TFC_ClientApp.Models.Workout>;
+                stream.Close();
                 this.MainListBox.ItemsSource = workouts;
 
             }

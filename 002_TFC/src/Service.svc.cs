@@ -1,13 +1,16 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.Data.Entity;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Net;
 using System.ServiceModel;
 using System.ServiceModel.Activation;
 using System.ServiceModel.Web;
+using System.Web;
 using System.Web.Compilation;
 using TFC.Context;
 using TFC.Controllers;
@@ -21,11 +24,15 @@ namespace TFC
     [ServiceContract]
     public class Service
     {
+        /// <summary>
+        /// The credentials come in the body of a POST, as a form: username=…&amp;password=…
+        /// </summary>
         [OperationContract]
-        [WebGet(UriTemplate = "GetUser/{username}/{password}", ResponseFormat = WebMessageFormat.Json)]
-        public User GetUser(string username, string password)
+        [WebInvoke(Method = "POST", UriTemplate = "GetUser", ResponseFormat = WebMessageFormat.Json)]
+        public User GetUser(Stream form)
         {
-            User user = AccountController.ValidateUser(username, password);
+            NameValueCollection values = HttpUtility.ParseQueryString(new StreamReader(form).ReadToEnd());
+            User user = AccountController.ValidateUser(values["username"], values["password"]);
             // 403, as forms authentication turns a 401 into a redirect to the sign-in page.
             if (user == null)
                 WebOperationContext.Current.OutgoingResponse.StatusCode = HttpStatusCode.Forbidden;
@@ -57,12 +64,14 @@ namespace TFC
         /// Stores the values edited on the phone into the workout.
         /// </summary>
         [OperationContract]
-        [WebGet(UriTemplate = "getworkout/{id}/{values}", ResponseFormat = WebMessageFormat.Json)]
+        [WebGet(UriTemplate = "getworkout/{id}/{*values}", ResponseFormat = WebMessageFormat.Json)]
         public Workout SaveWorkout(string id, string values)
         {
             // series-load-repetitions-pause-realized, split here: Mono's UriTemplate does not match
-            // several variables in one segment.
-            string[] value = values.Split('-');
+            // several variables in one segment. The series is free text, so it is all before the
+            // last four values, dashes and slashes included (Mono gives the wildcard its leading slash).
+            string[] value = values.TrimStart('/').Split('-');
+            value = new[] { string.Join("-", value, 0, value.Length - 4) }.Concat(value.Skip(value.Length - 4)).ToArray();
             using (var db = new DataContext())
             {
                 db.Configuration.ProxyCreationEnabled = false;

@@ -28,14 +28,18 @@ namespace TFC.Tests
         public void GetUserGivesTheUserForTheRightPassword_AndAnErrorForAWrongOne()
         {
             Site.Register(out string name, out Guid userId);
-            User user = Read<User>(UriServer + "GetUser/" + Uri.EscapeDataString(name) + "/" + Uri.EscapeDataString("secreto1"));
-            Assert.Equal(userId, user.UserId);
-            Assert.Equal(name + "@example.com", user.Email);
-
+            // As MainPage does: the credentials in the body of a POST.
             using (var client = new WebClient())
             {
-                Assert.DoesNotContain("Password", client.DownloadString(UriServer + "GetUser/" + name + "/secreto1"));
-                var error = Assert.Throws<WebException>(() => client.OpenRead(UriServer + "GetUser/" + name + "/malamala"));
+                client.Headers["Content-Type"] = "application/x-www-form-urlencoded";
+                string json = client.UploadString(UriServer + "GetUser", "POST", "username=" + Uri.EscapeDataString(name) + "&password=" + Uri.EscapeDataString("secreto1"));
+                User user = (User)new DataContractJsonSerializer(typeof(User)).ReadObject(new MemoryStream(System.Text.Encoding.UTF8.GetBytes(json)));
+                Assert.Equal(userId, user.UserId);
+                Assert.Equal(name + "@example.com", user.Email);
+                Assert.DoesNotContain("Password", json);
+
+                client.Headers["Content-Type"] = "application/x-www-form-urlencoded";
+                var error = Assert.Throws<WebException>(() => client.UploadString(UriServer + "GetUser", "POST", "username=" + name + "&password=malamala"));
                 Assert.Equal(WebExceptionStatus.ProtocolError, error.Status);
             }
         }
@@ -71,16 +75,16 @@ namespace TFC.Tests
 
             // As WorkoutEditPage does.
             Workout workout = workouts[1];
-            workout.Series = "6";
+            workout.Series = "3 x 12-10/8";
             workout.Load = 50;
             workout.Repetitions = 12;
             workout.Pause = 90;
             workout.IsRealized = true;
             new WebClient().OpenRead(UriServer + string.Format("getworkout/{0}/{1}-{2}-{3}-{4}-{5}",
-                workout.WorkoutID, workout.Series, workout.Load, workout.Repetitions, workout.Pause, workout.IsRealized)).Close();
+                workout.WorkoutID, Uri.EscapeDataString(workout.Series), workout.Load, workout.Repetitions, workout.Pause, workout.IsRealized)).Close();
 
             Workout stored = Read<List<Workout>>(dayUri).Single(w => w.WorkoutID == workout.WorkoutID);
-            Assert.Equal(new object[] { "6", 50, 12, 90, true },
+            Assert.Equal(new object[] { "3 x 12-10/8", 50, 12, 90, true },
                 new object[] { stored.Series, stored.Load, stored.Repetitions, stored.Pause, stored.IsRealized });
         }
     }

@@ -30,6 +30,12 @@ namespace TFC.Tests
             Assert.True(trainer.Body.IndexOf("<h3>01/03/2026") < trainer.Body.IndexOf("<h3>02/03/2026"));
             Assert.Contains("Realizado: 33 %", trainer.Body);
 
+            // A client can neither give it to someone else nor delete it.
+            Browser other = Site.Register(out _, out Guid otherId);
+            other.Post("/Training/Edit/" + id, "TrainingID", id.ToString(), "UserId", otherId.ToString());
+            other.Post("/Training/Delete/" + id);
+            Assert.Equal(clientId, Site.Sql("SELECT UserId FROM Trainings WHERE TrainingID = @p0", id));
+
             trainer.Get("/Training/Edit/" + id);
             Assert.Contains("Realizado: 33 %", trainer.Body);
             trainer.Post("/Training/Edit/" + id, "TrainingID", id.ToString(), "UserId", withTrainingId.ToString());

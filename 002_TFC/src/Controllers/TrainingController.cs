@@ -18,7 +18,8 @@ namespace TFC.Controllers
         {
             Training result;
 
-            result = new DataContext().Training.ToList().Find(delegate(Training t) { return t.UserId.Equals(UserController.FindUserIdByUsername(username)); });
+            using (DataContext context = new DataContext())
+                result = context.Training.ToList().Find(delegate(Training t) { return t.UserId.Equals(UserController.FindUserIdByUsername(username)); });
             return result == null ? 0 : result.TrainingID;
 
         }
@@ -27,7 +28,8 @@ namespace TFC.Controllers
         {
             Training result;
 
-            result = new DataContext().Training.ToList().Find(delegate(Training t) { return t.UserId.Equals(userId); });
+            using (DataContext context = new DataContext())
+                result = context.Training.ToList().Find(delegate(Training t) { return t.UserId.Equals(userId); });
             return result == null ? 0 : result.TrainingID;
 
         }
@@ -46,8 +48,11 @@ namespace TFC.Controllers
         // GET: /Training/Details/5
 
         [Authorize(Roles = "Trainer")]
-        public ViewResult Details(int id)
+        public ActionResult Details(int id)
         {
+            if (db.Training.Find(id) == null)
+                return HttpNotFound();
+
             List<User> users = new List<User>();
 
             foreach (var user in db.Users)
@@ -174,7 +179,7 @@ namespace TFC.Controllers
         // POST: /Training/Edit/5
 
         [HttpPost]
-        [Authorize]
+        [Authorize(Roles = "Trainer")]
         public ActionResult Edit(Training Training)
         {
             if (ModelState.IsValid)
@@ -197,6 +202,9 @@ namespace TFC.Controllers
             List<DateTime> dates = new List<DateTime>();
 
             int totalE = 0;
+
+            if (db.Training.Find(id) == null)
+                return HttpNotFound();
 
             foreach (var user in db.Users)
             {
@@ -224,9 +232,12 @@ namespace TFC.Controllers
         // POST: /Training/Delete/5
 
         [HttpPost, ActionName("Delete")]
+        [Authorize(Roles = "Trainer")]
         public ActionResult DeleteConfirmed(int id)
         {
             Training Training = db.Training.Find(id);
+            if (Training == null)
+                return HttpNotFound();
             db.Training.Remove(Training);
             db.SaveChanges();
             return RedirectToAction("Index");

@@ -10,7 +10,9 @@ namespace TFC.Controllers
     {
         public static Guid FindUserIdByUsername(string username)
         {
-            User result = new DataContext().Users.FirstOrDefault(u => u.Username == username);
+            User result;
+            using (DataContext context = new DataContext())
+                result = context.Users.FirstOrDefault(u => u.Username == username);
             return result == null ? Guid.Empty : result.UserId;
         }
     }
