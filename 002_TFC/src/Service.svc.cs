@@ -71,16 +71,16 @@ namespace TFC
             // several variables in one segment. The series is free text, so it is all before the
             // last four values, dashes and slashes included (Mono gives the wildcard its leading slash).
             string[] value = values.TrimStart('/').Split('-');
-            value = new[] { string.Join("-", value, 0, value.Length - 4) }.Concat(value.Skip(value.Length - 4)).ToArray();
+            int load = value.Length - 4;
             using (var db = new DataContext())
             {
                 db.Configuration.ProxyCreationEnabled = false;
                 Workout workout = db.Workouts.Find(int.Parse(id));
-                workout.Series = value[0];
-                workout.Load = int.Parse(value[1]);
-                workout.Repetitions = int.Parse(value[2]);
-                workout.Pause = int.Parse(value[3]);
-                workout.IsRealized = bool.Parse(value[4]);
+                workout.Series = string.Join("-", value, 0, load);
+                workout.Load = int.Parse(value[load]);
+                workout.Repetitions = int.Parse(value[load + 1]);
+                workout.Pause = int.Parse(value[load + 2]);
+                workout.IsRealized = bool.Parse(value[load + 3]);
                 db.SaveChanges();
                 return workout;
             }
