@@ -27,11 +27,14 @@ cat > /tmp/tfc-nginx.conf <<CONF
 pid /tmp/tfc-nginx.pid;
 events {}
 http {
+  # Mono's WCF ends the whole site on a POST without a Content-Type: such a body is raw bytes.
+  map "\$request_method:\$content_type" \$tfc_content_type { "POST:" application/octet-stream; default \$content_type; }
   server {
     listen 127.0.0.1:8080;
     root $site/src;
     location / {
       include /etc/nginx/fastcgi_params;
+      fastcgi_param CONTENT_TYPE \$tfc_content_type;
       fastcgi_param PATH_INFO "";
       fastcgi_param SCRIPT_FILENAME \$document_root\$fastcgi_script_name;
       fastcgi_pass 127.0.0.1:9000;

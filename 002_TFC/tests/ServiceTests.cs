@@ -4,6 +4,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Net.Http;
 using System.Runtime.Serialization.Json;
 using TFC_ClientApp.Models;
 using Xunit;
@@ -42,6 +43,9 @@ namespace TFC.Tests
                 var error = Assert.Throws<WebException>(() => client.UploadString(UriServer + "GetUser", "POST", "username=" + name + "&password=malamala"));
                 Assert.Equal(WebExceptionStatus.ProtocolError, error.Status);
             }
+            // Without a Content-Type (which ended the site under Mono): refused like a wrong password.
+            using (var http = new HttpClient())
+                Assert.Equal(HttpStatusCode.Forbidden, http.PostAsync(UriServer + "GetUser", null).Result.StatusCode);
         }
 
         [Fact]
