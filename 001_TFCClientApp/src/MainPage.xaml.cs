@@ -14,7 +14,7 @@ namespace TFC_ClientApp
 {
     public partial class MainPage : PhoneApplicationPage
     {
-        TFC_ClientApp.Models.User user = new TFC_ClientApp.Models.User();
+        User user = new User();
         // Proxy para el servicio web
         private WebClient proxy;
 
@@ -27,14 +27,14 @@ namespace TFC_ClientApp
         //enviadas en el cuerpo de un POST y no en la URL
         private void GetData()
         {
-            string Uri = (App.Current.Resources["URI_SERVER"] as string) + "GetUser";
-            string credentials = "username=" + System.Uri.EscapeDataString(textBoxUsername.Text) + "&password=" + System.Uri.EscapeDataString(textBoxPass.Password);
+            string uri = (App.Current.Resources["URI_SERVER"] as string) + "GetUser";
+            string credentials = "username=" + Uri.EscapeDataString(textBoxUsername.Text) + "&password=" + Uri.EscapeDataString(textBoxPass.Password);
 
             proxy = new WebClient();
             proxy.Headers["Content-Type"] = "application/x-www-form-urlencoded";
             proxy.UploadStringCompleted += new UploadStringCompletedEventHandler(proxy_UploadStringCompleted);
 
-            Uri ruri = new Uri(Uri, UriKind.Absolute);
+            Uri ruri = new Uri(uri, UriKind.Absolute);
             proxy.UploadStringAsync(ruri, "POST", credentials);
 
         }      
@@ -45,9 +45,8 @@ namespace TFC_ClientApp
             {
                 Stream stream = new MemoryStream(System.Text.Encoding.UTF8.GetBytes(e.Result));
                 // Se parsea la respuesta a un objeto User
-                System.Runtime.Serialization.Json.DataContractJsonSerializer jsonSerializer = new DataContractJsonSerializer(typeof(TFC_ClientApp.Models.User));
-                TFC_ClientApp.Models.User myUser = jsonSerializer.ReadObject(stream) as TFC_ClientApp.Models.User;
-                user = myUser;
+                DataContractJsonSerializer jsonSerializer = new DataContractJsonSerializer(typeof(User));
+                user = jsonSerializer.ReadObject(stream) as User;
                 NavigationService.Navigate(new Uri("/PivotPage1.xaml", UriKind.Relative));
                 
             }

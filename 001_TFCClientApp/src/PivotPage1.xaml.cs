@@ -19,7 +19,7 @@ namespace TFC_ClientApp
         // Proxy para el servicio web
         private WebClient proxy;
         // Lista donde almacenar el objeto obtenido del servicio web
-        private List<TFC_ClientApp.Models.Workout> workouts;
+        private List<Workout> workouts;
         
         public PivotPage1()
         {
@@ -46,14 +46,14 @@ namespace TFC_ClientApp
         // accede al servicio
         private void GetData()
         {
-            TFC_ClientApp.Models.User u = (TFC_ClientApp.Models.User)this.DataContext;
+            User u = (User)this.DataContext;
 
-            string Uri = (App.Current.Resources["URI_SERVER"] as string) + "GetTrainingByUserId/" + u.UserId;
+            string uri = (App.Current.Resources["URI_SERVER"] as string) + "GetTrainingByUserId/" + u.UserId;
 
             proxy = new WebClient();
             proxy.OpenReadCompleted += new OpenReadCompletedEventHandler(proxy_OpenReadCompleted);
 
-            Uri ruri = new Uri(Uri, UriKind.Absolute);
+            Uri ruri = new Uri(uri, UriKind.Absolute);
             proxy.OpenReadAsync(ruri);
 
         }
@@ -63,9 +63,9 @@ namespace TFC_ClientApp
             if (e.Error == null)
             {
                 int resultado = 0;
-                Stream stream = e.Result as Stream;
-                System.Runtime.Serialization.Json.DataContractJsonSerializer jsonSerializer = new DataContractJsonSerializer(typeof(List<TFC_ClientApp.Models.Workout>));
-                workouts = jsonSerializer.ReadObject(stream) as List<TFC_ClientApp.Models.Workout>;
+                Stream stream = e.Result;
+                DataContractJsonSerializer jsonSerializer = new DataContractJsonSerializer(typeof(List<Workout>));
+                workouts = jsonSerializer.ReadObject(stream) as List<Workout>;
                 stream.Close();
                 this.MainListBox.ItemsSource = getDates();
 
@@ -86,7 +86,7 @@ namespace TFC_ClientApp
         // Cuando selecciona una fecha, se cambia a la página de los ejercicios de esa fecha
         private void MainListBox_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
         {
-            User u = (TFC_ClientApp.Models.User)this.DataContext;
+            User u = (User)this.DataContext;
             if (MainListBox.SelectedIndex == -1)
                 return;
             NavigationService.Navigate(new Uri("/WorkoutPage.xaml?selectedItem=" + MainListBox.SelectedValue + "|" + u.UserId, UriKind.Relative));

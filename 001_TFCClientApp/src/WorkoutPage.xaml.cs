@@ -18,7 +18,7 @@ namespace TFC_ClientApp
         // Proxy para el servicio web
         private WebClient proxy;
         // Lista donde almacenar el objeto obtenido del servicio web
-        private List<TFC_ClientApp.Models.Workout> workouts;
+        private List<Workout> workouts;
 
         private string userId;
         private string dateWorkout;
@@ -48,12 +48,12 @@ namespace TFC_ClientApp
         private void GetData()
         {
 
-            string Uri = (App.Current.Resources["URI_SERVER"] as string) + "/GetWorkoutsByDateAndUserId/" + userId + "/" + dateWorkout;
+            string uri = (App.Current.Resources["URI_SERVER"] as string) + "/GetWorkoutsByDateAndUserId/" + userId + "/" + dateWorkout;
 
             proxy = new WebClient();
             proxy.OpenReadCompleted += new OpenReadCompletedEventHandler(proxy_OpenReadCompleted);
 
-            Uri ruri = new Uri(Uri, UriKind.Absolute);
+            Uri ruri = new Uri(uri, UriKind.Absolute);
             proxy.OpenReadAsync(ruri);
 
         }
@@ -62,9 +62,9 @@ namespace TFC_ClientApp
         {
             if (e.Error == null)
             {
-                Stream stream = e.Result as Stream;
-                System.Runtime.Serialization.Json.DataContractJsonSerializer jsonSerializer = new DataContractJsonSerializer(typeof(List<TFC_ClientApp.Models.Workout>));
-                workouts = jsonSerializer.ReadObject(stream) as List<TFC_ClientApp.Models.Workout>;
+                Stream stream = e.Result;
+                DataContractJsonSerializer jsonSerializer = new DataContractJsonSerializer(typeof(List<Workout>));
+                workouts = jsonSerializer.ReadObject(stream) as List<Workout>;
                 stream.Close();
                 this.MainListBox.ItemsSource = workouts;
 
