@@ -112,18 +112,18 @@ namespace TFC.Controllers
 
         [HttpPost]
         [Authorize(Roles = "Trainer")]
-        public ActionResult Create(Training Training)
+        public ActionResult Create(Training training)
         {
             if (ModelState.IsValid)
             {
-                Training.Cliente = db.Users.Find(Training.UserId);
-                db.Training.Add(Training);
+                training.Cliente = db.Users.Find(training.UserId);
+                db.Training.Add(training);
                 db.SaveChanges();
                 return RedirectToAction("Index");
             }
 
-            ViewBag.UserId = new SelectList(db.Users, "UserId", "Username", Training.UserId);
-            return View(Training);
+            ViewBag.UserId = new SelectList(db.Users, "UserId", "Username", training.UserId);
+            return View(training);
         }
 
         //
@@ -180,17 +180,17 @@ namespace TFC.Controllers
 
         [HttpPost]
         [Authorize(Roles = "Trainer")]
-        public ActionResult Edit(Training Training)
+        public ActionResult Edit(Training training)
         {
             if (ModelState.IsValid)
             {
 
-                db.Entry(Training).State = EntityState.Modified;
+                db.Entry(training).State = EntityState.Modified;
                 db.SaveChanges();
                 return RedirectToAction("Index");
             }
-            ViewBag.UserId = new SelectList(db.Users, "UserId", "Username", Training.UserId);
-            return View(Training);
+            ViewBag.UserId = new SelectList(db.Users, "UserId", "Username", training.UserId);
+            return View(training);
         }
 
         //
@@ -235,10 +235,10 @@ namespace TFC.Controllers
         [Authorize(Roles = "Trainer")]
         public ActionResult DeleteConfirmed(int id)
         {
-            Training Training = db.Training.Find(id);
-            if (Training == null)
+            Training training = db.Training.Find(id);
+            if (training == null)
                 return HttpNotFound();
-            db.Training.Remove(Training);
+            db.Training.Remove(training);
             db.SaveChanges();
             return RedirectToAction("Index");
         }
