@@ -21,7 +21,7 @@ namespace TFC.Models
         private string _firstName;
         private string _lastName;
         private string _nif;
-        private DateTime? _dateBirth;
+        private DateTime? _birth;
         private string _adress;
         private int? _weight;
         private int? _height;
@@ -30,7 +30,7 @@ namespace TFC.Models
         private int _passwordFailuresSinceLastSuccess;
         private DateTime? _lastPasswordFailureDate;
         private DateTime? _lastActivityDate;
-        private DateTime? _lastLockedOutDate;
+        private DateTime? _lastLockoutDate;
         private DateTime? _lastLoginDate;
         private string _confirmationToken;
         private DateTime? _createDate;
@@ -104,8 +104,8 @@ namespace TFC.Models
         /// </summary>
         public virtual DateTime? Birth
         {
-            get => _dateBirth;
-            set => _dateBirth = value;
+            get => _birth;
+            set => _birth = value;
         }
 
         public string Adress
@@ -174,8 +174,8 @@ namespace TFC.Models
         [IgnoreDataMember]
         public virtual DateTime? LastLockoutDate
         {
-            get => _lastLockedOutDate;
-            set => _lastLockedOutDate = value;
+            get => _lastLockoutDate;
+            set => _lastLockoutDate = value;
         }
 
         [XmlIgnore]
