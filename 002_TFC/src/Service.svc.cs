@@ -71,16 +71,16 @@ namespace TFC
             // several variables in one segment. The series is free text, so it is all before the
             // last four values, dashes and slashes included (Mono gives the wildcard its leading slash).
             string[] value = values.TrimStart('/').Split('-');
-            int load = value.Length - 4;
+            int loadIndex = value.Length - 4;
             using (var db = new DataContext())
             {
                 db.Configuration.ProxyCreationEnabled = false;
                 Workout workout = db.Workouts.Find(int.Parse(id));
-                workout.Series = string.Join("-", value, 0, load);
-                workout.Load = int.Parse(value[load]);
-                workout.Repetitions = int.Parse(value[load + 1]);
-                workout.Pause = int.Parse(value[load + 2]);
-                workout.IsRealized = bool.Parse(value[load + 3]);
+                workout.Series = string.Join("-", value, 0, loadIndex);
+                workout.Load = int.Parse(value[loadIndex]);
+                workout.Repetitions = int.Parse(value[loadIndex + 1]);
+                workout.Pause = int.Parse(value[loadIndex + 2]);
+                workout.IsRealized = bool.Parse(value[loadIndex + 3]);
                 db.SaveChanges();
                 return workout;
             }
