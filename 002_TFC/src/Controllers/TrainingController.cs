@@ -16,12 +16,7 @@ namespace TFC.Controllers
 
         public static int FindTrainingIdByUserName(string username)
         {
-            Training result;
-
-            using (DataContext context = new DataContext())
-                result = context.Training.ToList().Find(delegate(Training t) { return t.UserId.Equals(UserController.FindUserIdByUsername(username)); });
-            return result == null ? 0 : result.TrainingID;
-
+            return FindTrainingIdByUserId(UserController.FindUserIdByUsername(username));
         }
 
         public static int FindTrainingIdByUserId(Guid userId)
